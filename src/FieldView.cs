@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using DataModel;
 using System.Drawing;
 using LineControl;
-using DatabaseExport;
 using System.Xml.XPath;
-using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors;
 
 namespace ModelView

@@ -170,14 +170,14 @@ namespace ModelView
         void fv_DoubleClick(object sender, EventArgs e)
         {
             // Passes the table id and the field's Attribute, taken from the row's Tag.
-            fieldDoubleClickHandler(this.id,((ModelView.FieldView)sender).Tag);
+            fieldDoubleClickHandler(this.id,((FieldView)sender).Tag);
         }
 
         void fv_TextChanged(object sender, EventArgs e)
         {
             // Reports the row's new caption along with its Attribute so the host can update the
             // model.
-            captionChangedHandler(this.id,((ModelView.FieldView)sender).Tag,((ModelView.FieldView)sender).FdName);
+            captionChangedHandler(this.id,((FieldView)sender).Tag,((FieldView)sender).FdName);
         }
         #endregion
 

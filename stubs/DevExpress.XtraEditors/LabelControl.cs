@@ -1,0 +1,14 @@
+// Stand-in for DevExpress.XtraEditors.LabelControl, which no registry here serves: a Label
+// that sizes itself to its text.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class LabelControl : Label
+    {
+        public LabelControl()
+        {
+            AutoSize = true;
+        }
+    }
+}
