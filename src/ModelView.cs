@@ -456,7 +456,7 @@ namespace ModelView
                 TreeNode[] arr = modelTree.Nodes.Find("Relation_" + rid, true);
                 foreach (TreeNode node in arr)
                 {
-                    modelTree.Nodes.Remove(node);
+                    node.Remove();
                 }
             }
         }
@@ -468,7 +468,7 @@ namespace ModelView
                 TreeNode[] arr = modelTree.Nodes.Find("DataSource_" + dsid, true);
                 foreach (TreeNode node in arr)
                 {
-                    modelTree.Nodes.Remove(node);
+                    node.Remove();
                 }
             }
         }
@@ -488,7 +488,7 @@ namespace ModelView
                     TreeNode[] arr = bn.Nodes.Find("Region_" + rgid, true);
                     foreach (TreeNode node1 in arr)
                     {
-                        modelTree.Nodes.Remove(node1);
+                        node1.Remove();
                         // Only the first matching region node under each database node is removed.
                         break;
                     }
@@ -512,7 +512,7 @@ namespace ModelView
                     if (modifyType == 1)
                         node2.Text = model.GetRegionCaption(dbid, rgid);
                     else if (modifyType == 0)
-                        modelTree.Nodes.Remove(node2);
+                        node2.Remove();
                     break;
                 }
                 break;
@@ -530,7 +530,7 @@ namespace ModelView
                 TreeNode[] narr = modelTree.Nodes.Find(BASE + id, true);
                 foreach (TreeNode n in narr)
                 {
-                    modelTree.Nodes.Remove(n);
+                    n.Remove();
                     return;
                 }
             }
@@ -540,7 +540,7 @@ namespace ModelView
                 if (modifyType == 1)
                     node.Text = model.GetDataBaseCaption(id);
                 else if (modifyType == 0)
-                    modelTree.Nodes.Remove(node);
+                    node.Remove();
             }
         }
         /// <summary>
