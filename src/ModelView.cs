@@ -899,6 +899,7 @@ namespace ModelView
                 contextMenuStrip1.Enabled = false;
                 return;
             }
+            contextMenuStrip1.Enabled = true;
             String name = modelTree.SelectedNode.Name.Trim();
             try
             {
