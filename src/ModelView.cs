@@ -1372,9 +1372,8 @@ namespace ModelView
             e.Effect = DragDropEffects.Move;
         }
         /// <summary>
-        /// Only table and view nodes are accepted, and only when their grandparent database name
-        /// contains "_" plus the current database id. The drop point is converted from screen to
-        /// canvas coordinates.
+        /// Only table and view nodes are accepted, and only when their grandparent is the current
+        /// database's node. The drop point is converted from screen to canvas coordinates.
         /// </summary>
         private void ERPanel_DragDrop(object sender, DragEventArgs e)
         {
@@ -1383,7 +1382,7 @@ namespace ModelView
             if (tn.Name.Contains("DataSource_") && (tn.Parent.Name == "DataSources" || tn.Parent.Name == "Views"))
             {
                 Point point = ERPanel.PointToClient(new Point(e.X, e.Y));
-                if (currentRegionId != "" && currentDataBaseId != "" && tn.Parent.Parent.Name.Contains("_" + currentDataBaseId))
+                if (currentRegionId != "" && currentDataBaseId != "" && tn.Parent.Parent.Name == BASE + currentDataBaseId)
                     model.AddTableToRegion(currentDataBaseId, currentRegionId, tn.Name.Substring(11), point.X, point.Y);
             }
         }
