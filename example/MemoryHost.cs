@@ -147,7 +147,7 @@ namespace Example
         /// </summary>
         private void AddSource(string dbid, string rgid, int type, string caption)
         {
-            string id = AddSource(dbid, type, caption + next);
+            string id = AddSource(dbid, type, caption + (next + 1));
             if (rgid == null)
                 return;
             int count = FindRegion(dbid, rgid).Doc.SelectNodes("/region/datasource").Count;

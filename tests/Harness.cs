@@ -175,6 +175,15 @@ namespace Tests
             Click("eR图ToolStripMenuItem");
         }
 
+        /// <summary>
+        /// Drops data on target at a point of its own, as the end of a mouse drag does.
+        /// </summary>
+        protected static void Drop(Control target, object data, Point at)
+        {
+            Point screen = target.PointToScreen(at);
+            Call(target, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
+        }
+
         protected static string[] Fields(TableView table, int panel)
         {
             SplitContainer lists = Get<SplitContainer>(table, "FieldPanel");

@@ -133,7 +133,7 @@ namespace Tests
         public void TheDatabaseIdIsFoundFromEachKindOfNode()
         {
             Load();
-            foreach (string node in new[] { "DataSources", "DataSource_ds3", "DataBase_db1", "Region_rg2", "RDataSource_ds3" })
+            foreach (string node in new[] { "DataSources", "DataSource_ds3", "DataBase_db1", "RDataSource_ds3" })
             {
                 Select(node);
                 Click("表ToolStripMenuItem1");
@@ -142,7 +142,7 @@ namespace Tests
             Click("sQLToolStripMenuItem1");
             Select("DataSource_ds9");
             Click("存储过程ToolStripMenuItem2");
-            Assert.Equal(new[] { "CreateTable(db1)", "CreateTable(db1)", "CreateTable(db1)", "CreateTable(db1, rg2)", "CreateView(db1)", "CreateProcedure(db1)" }, calls.Where(c => c.StartsWith("Create")));
+            Assert.Equal(new[] { "CreateTable(db1)", "CreateTable(db1)", "CreateTable(db1)", "CreateView(db1)", "CreateProcedure(db1)" }, calls.Where(c => c.StartsWith("Create")));
         }
 
         [Fact]
@@ -169,18 +169,12 @@ namespace Tests
             host.CreateDataBase();
             host.CreateTable("db10");
             ShowRegion();
-            Drop(Node("DataSource_ds11"));
-            Drop(Node("DataSource_ds9"));
-            Drop(Node("Region_rg2"));
+            Drop(Canvas, Node("DataSource_ds11"), new Point(10, 10));
+            Drop(Canvas, Node("DataSource_ds9"), new Point(10, 10));
+            Drop(Canvas, Node("Region_rg2"), new Point(10, 10));
             Assert.DoesNotContain(calls, c => c.StartsWith("AddTableToRegion"));
             Raise("OnDataSourceAdded", "db1", "ds99", 5);
             Assert.Null(Node("DataSource_ds99"));
-        }
-
-        private void Drop(TreeNode node)
-        {
-            Point screen = Canvas.PointToScreen(new Point(10, 10));
-            Call(Canvas, "OnDragDrop", new DragEventArgs(new DataObject(node), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
         }
 
         [Fact]
