@@ -23,7 +23,6 @@ namespace Example
         class Source
         {
             public string DbId, Id, Caption;
-            public int Type;
             public DataSource Data;
         }
         class Relation
@@ -126,7 +125,7 @@ namespace Example
         /// </summary>
         private string AddSource(string dbid, int type, string caption)
         {
-            Source source = new Source { DbId = dbid, Id = NewId("ds"), Caption = caption, Type = type };
+            Source source = new Source { DbId = dbid, Id = NewId("ds"), Caption = caption };
             source.Data = type == 3 ? new ViewDataSource() : new DataSource();
             sources.Add(source.Id, source);
             OnDataSourceAdded?.Invoke(dbid, source.Id, type);
