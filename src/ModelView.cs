@@ -1236,12 +1236,14 @@ namespace ModelView
 
         /// <summary>
         /// Confirmation comes first. The selected node's prefix then decides which delete the
-        /// controller receives. "RDataSource_" nodes and folders fall through and do nothing.
+        /// controller receives. "RDataSource_" nodes and folders fall through and do nothing, as
+        /// does an empty selection.
         /// </summary>
         private void 删除ToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
             if (MessageBox.Show("确定要删除吗？", "提示信息", MessageBoxButtons.OKCancel) != DialogResult.OK) return;
+            if (modelTree.SelectedNode == null) return;
             string name = modelTree.SelectedNode.Name.Trim();
             if (name.Trim().Contains("Relation_"))
             { 
@@ -1477,15 +1479,16 @@ namespace ModelView
         }
 
         /// <summary>
-        /// Computes the position from half the difference between ERPanel's size and this control's
-        /// size. With ERPanel at 2000 and Width at 722, Left becomes 639.
+        /// Centres the progress panel in the part of ERPanel that panel1 shows. ERPanel's Left and
+        /// Top are the negated scroll offsets. With 620 shown, Width 463 and no scrolling, Left
+        /// becomes 78.
         /// </summary>
         private void panelControl1_VisibleChanged(object sender, EventArgs e)
         {
-            int width = ERPanel.Width;
-            int height = ERPanel.Height;
-            this.Left = (width - this.Width) / 2;
-            this.Top = (height - this.Height) / 2;
+            int width = panel1.ClientSize.Width;
+            int height = panel1.ClientSize.Height;
+            panelControl1.Left = (width - panelControl1.Width) / 2 - ERPanel.Left;
+            panelControl1.Top = (height - panelControl1.Height) / 2 - ERPanel.Top;
         }
 
         private void CopyID_Click(object sender, EventArgs e)

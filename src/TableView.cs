@@ -16,6 +16,7 @@ namespace ModelView
         private int y = 0;
         private string resizeStyle = "";
         private Rectangle moveRet = new Rectangle();//判断是否可以拖动数据表
+        private Control dragParent = null;//拖动事件所挂接的父控件
         
         public string Id
         {
@@ -92,8 +93,11 @@ namespace ModelView
         private Color startColor = Color.FromArgb(216, 216, 216);
         private Color endColor = Color.FromArgb(255,255,255);
         private Pen BorderPen = new Pen(Color.FromArgb(176, 176, 176));
+        private Pen ShadowPen = new Pen(Color.FromArgb(219, 219, 219));
+        private Pen LightPen = new Pen(Color.FromArgb(237, 237, 237));
 
         private Font TextFont = new Font("宋体",9);
+        private Font BoldFont = new Font("宋体", 9, FontStyle.Bold);
 
         private Rectangle[] BorderRets = new Rectangle[8];//表头周围的够焦，便于控件的拖动和大小改变
 
@@ -189,13 +193,14 @@ namespace ModelView
             Rectangle r = new Rectangle(2, 2, Width - 5, 23);
             Brush CB = new LinearGradientBrush(r, startColor, endColor, LinearGradientMode.Vertical);
             pe.Graphics.FillRectangle(CB, r);
+            CB.Dispose();
 
 
-            pe.Graphics.DrawLine(new Pen(Color.FromArgb(219, 219, 219)), Width - 3, 3, Width - 3, Height - 3);
-            pe.Graphics.DrawLine(new Pen(Color.FromArgb(237, 237, 237)), Width - 2, 4, Width - 2, Height - 2);
+            pe.Graphics.DrawLine(ShadowPen, Width - 3, 3, Width - 3, Height - 3);
+            pe.Graphics.DrawLine(LightPen, Width - 2, 4, Width - 2, Height - 2);
 
-            pe.Graphics.DrawLine(new Pen(Color.FromArgb(219, 219, 219)), 3, Height - 3, Width - 3, Height - 3);
-            pe.Graphics.DrawLine(new Pen(Color.FromArgb(237, 237, 237)), 4, Height - 2, Width - 2, Height - 2);
+            pe.Graphics.DrawLine(ShadowPen, 3, Height - 3, Width - 3, Height - 3);
+            pe.Graphics.DrawLine(LightPen, 4, Height - 2, Width - 2, Height - 2);
 
             pe.Graphics.DrawLine(BorderPen, 2, 24, Width - 5, 24);
             // The separator follows the splitter. FieldPanel starts at y 25, so the line sits at
@@ -230,12 +235,12 @@ namespace ModelView
             // The title is centred in bold only when it is narrower than Width - 20. Otherwise it
             // is clipped to a Width - 30 box starting at x 10, and ".." marks the cut.
             if (f.Width < Width - 20)
-                pe.Graphics.DrawString(Text, new Font(TextFont, FontStyle.Bold), Brushes.Black, new PointF((Width - f.Width) / 2, 5));
+                pe.Graphics.DrawString(Text, BoldFont, Brushes.Black, new PointF((Width - f.Width) / 2, 5));
             else
             {
                 RectangleF rf = new RectangleF(10, 5, Width - 30, f.Height);
                 pe.Graphics.DrawString(Text, TextFont, Brushes.Black, rf);
-                pe.Graphics.DrawString("..", new Font(TextFont, FontStyle.Bold), Brushes.Black, new PointF(rf.Right - 3, rf.Top));
+                pe.Graphics.DrawString("..", BoldFont, Brushes.Black, new PointF(rf.Right - 3, rf.Top));
             }
             #endregion
 
@@ -254,7 +259,8 @@ namespace ModelView
             FieldPanel.Visible = true;
             FieldPanel.BackColor = Color.FromArgb(176, 176, 176);
             Graphics gs = FieldPanel.Panel1.CreateGraphics();
-            gs.DrawLine(new Pen(Color.FromArgb(176, 176, 176)), 0, FieldPanel.Panel1.Bottom, Width, FieldPanel.Panel1.Bottom);
+            gs.DrawLine(BorderPen, 0, FieldPanel.Panel1.Bottom, Width, FieldPanel.Panel1.Bottom);
+            gs.Dispose();
         }
 
         private void FieldPanel_SplitterMoved(object sender, SplitterEventArgs e)
@@ -395,13 +401,15 @@ namespace ModelView
 
             mouseDown = true;
             // The bottom-right corner is tested first so it wins over the single-edge zones. Each
-            // zone is the last 3 pixels of the control.
+            // zone is the last 3 pixels of the control; a press elsewhere resizes nothing.
             if ((e.X > Width - 3) && (e.Y > Height - 3))
                 resizeStyle = "WNES";
             else if (e.Y > Height - 3)
                 resizeStyle = "NS";
             else if (e.X > Width - 3)
                 resizeStyle = "WE";
+            else
+                resizeStyle = "";
 
             x = e.X;
             y = e.Y;
@@ -553,9 +561,17 @@ namespace ModelView
 
         private void TableView_ParentChanged(object sender, EventArgs e)
         {
+            // The last parent's drag events are unhooked first, so it holds no reference to this
+            // table, and a table put back on the canvas moves once per drop.
+            if (dragParent != null)
+            {
+                dragParent.DragOver -= new DragEventHandler(Parent_DragOver);
+                dragParent.DragDrop -= new DragEventHandler(Parent_DragDrop);
+            }
+            dragParent = this.Parent;
             if (this.Parent == null) return;
             // Hooks the new parent's drag events so a drop on the empty canvas, not only on a
-            // table, can move this table. Each parent change adds another subscription.
+            // table, can move this table.
             this.Parent.DragOver += new DragEventHandler(Parent_DragOver);
             this.Parent.DragDrop += new DragEventHandler(Parent_DragDrop);
         }
@@ -567,8 +583,11 @@ namespace ModelView
             {  Left = x - (moveRet.Left - Left + 2);
                 Top = y - (moveRet.Top - Top + 2);
                 Graphics gs= this.Parent.CreateGraphics();
+                Pen backPen = new Pen(this.Parent.BackColor);
 
-                gs.DrawRectangle(new Pen(this.Parent.BackColor), Left, Top, Width, Height);
+                gs.DrawRectangle(backPen, Left, Top, Width, Height);
+                backPen.Dispose();
+                gs.Dispose();
             }
         }
 
@@ -579,16 +598,19 @@ namespace ModelView
             {
                 e.Effect = DragDropEffects.Move;
                Graphics gs= this.Parent.CreateGraphics();
+               Pen backPen = new Pen(this.Parent.BackColor);
                     // Erases the outline drawn on the previous DragOver by redrawing it in the
                     // parent's back colour, before x and y move to the new cursor point. The
                     // offsets match Parent_DragDrop, so the last black outline sits where the
                     // table will land.
-                    gs.DrawRectangle(new Pen(this.Parent.BackColor), x - (moveRet.Left - Left + 2) , y - (moveRet.Top - Top + 2) , Width, Height);
+                    gs.DrawRectangle(backPen, x - (moveRet.Left - Left + 2) , y - (moveRet.Top - Top + 2) , Width, Height);
                 // x and y are stored in this control's client coordinates, so one pair serves both
                 // the outline math here and the final placement in Parent_DragDrop.
                 x = this.PointToClient(new System.Drawing.Point(e.X, e.Y)).X;
                 y = this.PointToClient(new System.Drawing.Point(e.X, e.Y)).Y;
                     gs.DrawRectangle(Pens.Black, x - (moveRet.Left - Left + 2), y - (moveRet.Top - Top + 2), Width, Height);
+                backPen.Dispose();
+                gs.Dispose();
             }
         }
 

@@ -17,8 +17,11 @@ namespace Tests
         public void J1_OpenSetsTheServerAndLoadsTheSortedModelBehindTheProgressPanel()
         {
             Control panel = Get<Control>(view, "panelControl1");
+            Control shown = Get<Control>(view, "panel1");
             string during = null;
+            Point centre = Point.Empty;
             host.OnRelationAdded += id => during = panel.Visible + " " + Get<Control>(view, "taskNameLabel").Text + " " + Get<Control>(view, "state").Text;
+            host.OnRelationAdded += id => centre = new Point((shown.ClientSize.Width - panel.Width) / 2, (shown.ClientSize.Height - panel.Height) / 2);
             Answer(DialogResult.OK, dialog =>
             {
                 TextBox[] boxes = dialog.Controls.OfType<TextBox>().ToArray();
@@ -33,6 +36,7 @@ namespace Tests
             Assert.Contains("SetPropertyValue(Port, 9000)", calls);
             Assert.Contains("SetPropertyValue(XTID, app)", calls);
             Assert.Equal("True 读取关系 3/4", during);
+            Assert.Equal(centre, panel.Location);
             Assert.False(panel.Visible);
             Assert.Equal(new[] { "人事", "表", "视图", "SQL", "存储过程" }, Node("DataBase_db1").Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
@@ -230,6 +234,9 @@ namespace Tests
             Call(table, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 169, 60, 0));
             Call(table, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 169, 60, 0));
             Assert.Equal("170", Value(Region, "/region/datasource[@id='ds3']/@width"));
+            Call(table, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 60, 0));
+            Call(table, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 40, 60, 0));
+            Assert.Equal(170, table.Width);
             Call(table, "OnDoubleClick", EventArgs.Empty);
             TextBox editor = Get<TextBox>(table, "textEditBox");
             Assert.True(editor.Visible);
@@ -237,6 +244,14 @@ namespace Tests
             Call(editor, "OnLeave", EventArgs.Empty);
             Assert.Contains("SetDataSourceCaption(ds3, 科室)", calls);
             Assert.Equal("科室", Node("DataSource_ds3").Text);
+            host.CreateRegion("db1");
+            host.AddTableToRegion("db1", "rg10", "ds3", 5, 5);
+            host.DeleteRegion("db1", "rg2");
+            ShowRegion("Region_rg10");
+            Call(table, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+            Call(Canvas, "OnDragOver", drag);
+            Call(Canvas, "OnDragDrop", drag);
+            Assert.Equal(new Point(80, 60), table.Location);
         }
 
         [Fact]

@@ -146,7 +146,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DeleteDoesNothingOnCancelOrForFoldersAndRegionSources()
+        public void DeleteDoesNothingOnCancelOrForFoldersAndRegionSourcesOrWithNothingSelected()
         {
             Load();
             Select("Relation_rl6");
@@ -158,6 +158,9 @@ namespace Tests
                 Answer(DialogResult.OK);
                 Click("删除ToolStripMenuItem");
             }
+            Tree.SelectedNode = null;
+            Answer(DialogResult.OK);
+            Click("toolStripButton9");
             Assert.DoesNotContain(calls, c => c.StartsWith("Delete"));
             Assert.NotNull(Node("Relation_rl6"));
         }
