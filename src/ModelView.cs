@@ -824,19 +824,19 @@ namespace ModelView
             if (modelTree.SelectedNode == null)
             {
                 AddRegionMenuItem.Enabled = false;
-                CreateTableMenuItem.Enabled = false;
+                CreateDataSourceMenuItem.Enabled = false;
             }
             else
             {
                 if (modelTree.SelectedNode.Name.Contains("DataBase_"))
                 {
                     AddRegionMenuItem.Enabled = true;
-                    CreateTableMenuItem.Enabled = true;
+                    CreateDataSourceMenuItem.Enabled = true;
                 }
                 else
                 {
                     AddRegionMenuItem.Enabled = false;
-                    CreateTableMenuItem.Enabled = false;
+                    CreateDataSourceMenuItem.Enabled = false;
                 }
 
             }
@@ -913,9 +913,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = false;
+                数据源ToolStripMenuItem.Enabled = false;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -927,15 +927,15 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 if (modelTree.SelectedNode.Parent.Name == "DataSources")
                     表ToolStripMenuItem1.Enabled = true;
                 else if (modelTree.SelectedNode.Parent.Name == "Views")
-                    sQLToolStripMenuItem1.Enabled = true;
+                    视图ToolStripMenuItem2.Enabled = true;
                 else if (modelTree.SelectedNode.Parent.Name == "SQLs")
                     sQLToolStripMenuItem3.Enabled = true;
                 else if (modelTree.SelectedNode.Parent.Name == "SPs")
@@ -949,9 +949,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = true;
-                sQLToolStripMenuItem1.Enabled = true;
+                视图ToolStripMenuItem2.Enabled = true;
                 sQLToolStripMenuItem3.Enabled = true;
                 存储过程ToolStripMenuItem2.Enabled = true;
                 区域ToolStripMenuItem2.Enabled = true;
@@ -963,9 +963,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = true;
-                sQLToolStripMenuItem1.Enabled = true;
+                视图ToolStripMenuItem2.Enabled = true;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -977,9 +977,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = false;
+                数据源ToolStripMenuItem.Enabled = false;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -991,9 +991,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = false;
+                数据源ToolStripMenuItem.Enabled = false;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -1005,9 +1005,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = false;
+                数据源ToolStripMenuItem.Enabled = false;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -1019,9 +1019,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = true;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -1033,9 +1033,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = true;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -1047,9 +1047,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = true;
+                视图ToolStripMenuItem2.Enabled = true;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = false;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -1061,9 +1061,9 @@ namespace ModelView
             {
                 新建ToolStripMenuItem.Enabled = true;
                 数据库ToolStripMenuItem.Enabled = true;
-                区域ToolStripMenuItem1.Enabled = true;
+                数据源ToolStripMenuItem.Enabled = true;
                 表ToolStripMenuItem1.Enabled = false;
-                sQLToolStripMenuItem1.Enabled = false;
+                视图ToolStripMenuItem2.Enabled = false;
                 sQLToolStripMenuItem3.Enabled = false;
                 存储过程ToolStripMenuItem2.Enabled = true;
                 区域ToolStripMenuItem2.Enabled = false;
@@ -1138,7 +1138,7 @@ namespace ModelView
             onCreaterelation = true;
             createLineType = 0;
         }
-        private void sQLToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void 视图ToolStripMenuItem2_Click(object sender, EventArgs e)
         {
             string name = modelTree.SelectedNode.Name.Trim();
             if (name.Trim() == "Views")
@@ -1351,13 +1351,13 @@ namespace ModelView
                 modelControl.CreateProcedure(name);
             }
         }
-        private void toolStripDropDownButton2_Click(object sender, EventArgs e)
+        private void toolStripButton12_Click(object sender, EventArgs e)
         {
             modelControl.LoadDataSourceFromDataBase("","","");
         }
         private void 视图ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            sQLToolStripMenuItem1_Click(sender, e);
+            视图ToolStripMenuItem2_Click(sender, e);
         }
         private void sQLToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1529,9 +1529,9 @@ namespace ModelView
             this.eR图ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.新建ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.数据库ToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
-            this.区域ToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.数据源ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.表ToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.sQLToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.视图ToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
             this.sQLToolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
             this.存储过程ToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
             this.区域ToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
@@ -1544,13 +1544,13 @@ namespace ModelView
             this.toolStripDropDownButton1 = new System.Windows.Forms.ToolStripDropDownButton();
             this.数据库ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.AddRegionMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.CreateTableMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.CreateDataSourceMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.表ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.视图ToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.sQLToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.存储过程ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripButton8 = new System.Windows.Forms.ToolStripButton();
-            this.toolStripDropDownButton2 = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton12 = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton7 = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton6 = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton9 = new System.Windows.Forms.ToolStripButton();
@@ -1646,7 +1646,7 @@ namespace ModelView
             // 
             this.新建ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.数据库ToolStripMenuItem2,
-            this.区域ToolStripMenuItem1,
+            this.数据源ToolStripMenuItem,
             this.区域ToolStripMenuItem2});
             this.新建ToolStripMenuItem.Name = "新建ToolStripMenuItem";
             this.新建ToolStripMenuItem.Size = new System.Drawing.Size(106, 22);
@@ -1660,16 +1660,16 @@ namespace ModelView
             this.数据库ToolStripMenuItem2.Text = "数据库";
             this.数据库ToolStripMenuItem2.Click += new System.EventHandler(this.数据库ToolStripMenuItem2_Click);
             // 
-            // 区域ToolStripMenuItem1
+            // 数据源ToolStripMenuItem
             // 
-            this.区域ToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.数据源ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.表ToolStripMenuItem1,
-            this.sQLToolStripMenuItem1,
+            this.视图ToolStripMenuItem2,
             this.sQLToolStripMenuItem3,
             this.存储过程ToolStripMenuItem2});
-            this.区域ToolStripMenuItem1.Name = "区域ToolStripMenuItem1";
-            this.区域ToolStripMenuItem1.Size = new System.Drawing.Size(106, 22);
-            this.区域ToolStripMenuItem1.Text = "数据源";
+            this.数据源ToolStripMenuItem.Name = "数据源ToolStripMenuItem";
+            this.数据源ToolStripMenuItem.Size = new System.Drawing.Size(106, 22);
+            this.数据源ToolStripMenuItem.Text = "数据源";
             // 
             // 表ToolStripMenuItem1
             // 
@@ -1679,13 +1679,13 @@ namespace ModelView
             this.表ToolStripMenuItem1.Text = "表";
             this.表ToolStripMenuItem1.Click += new System.EventHandler(this.表ToolStripMenuItem1_Click);
             // 
-            // sQLToolStripMenuItem1
+            // 视图ToolStripMenuItem2
             // 
-            this.sQLToolStripMenuItem1.Image = ((System.Drawing.Image)(resources.GetObject("sQLToolStripMenuItem1.Image")));
-            this.sQLToolStripMenuItem1.Name = "sQLToolStripMenuItem1";
-            this.sQLToolStripMenuItem1.Size = new System.Drawing.Size(118, 22);
-            this.sQLToolStripMenuItem1.Text = "视图";
-            this.sQLToolStripMenuItem1.Click += new System.EventHandler(this.sQLToolStripMenuItem1_Click);
+            this.视图ToolStripMenuItem2.Image = ((System.Drawing.Image)(resources.GetObject("视图ToolStripMenuItem2.Image")));
+            this.视图ToolStripMenuItem2.Name = "视图ToolStripMenuItem2";
+            this.视图ToolStripMenuItem2.Size = new System.Drawing.Size(118, 22);
+            this.视图ToolStripMenuItem2.Text = "视图";
+            this.视图ToolStripMenuItem2.Click += new System.EventHandler(this.视图ToolStripMenuItem2_Click);
             // 
             // sQLToolStripMenuItem3
             // 
@@ -1754,7 +1754,7 @@ namespace ModelView
             this.toolStripButton10,
             this.toolStripDropDownButton1,
             this.toolStripButton8,
-            this.toolStripDropDownButton2,
+            this.toolStripButton12,
             this.toolStripButton7,
             this.toolStripButton6,
             this.toolStripButton9});
@@ -1780,7 +1780,7 @@ namespace ModelView
             this.toolStripDropDownButton1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.数据库ToolStripMenuItem,
             this.AddRegionMenuItem,
-            this.CreateTableMenuItem});
+            this.CreateDataSourceMenuItem});
             this.toolStripDropDownButton1.Image = ((System.Drawing.Image)(resources.GetObject("toolStripDropDownButton1.Image")));
             this.toolStripDropDownButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripDropDownButton1.Name = "toolStripDropDownButton1";
@@ -1805,17 +1805,17 @@ namespace ModelView
             this.AddRegionMenuItem.Text = "区域";
             this.AddRegionMenuItem.Click += new System.EventHandler(this.AddRegionMenuItem_Click);
             // 
-            // CreateTableMenuItem
+            // CreateDataSourceMenuItem
             // 
-            this.CreateTableMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.CreateDataSourceMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.表ToolStripMenuItem,
             this.视图ToolStripMenuItem1,
             this.sQLToolStripMenuItem,
             this.存储过程ToolStripMenuItem});
-            this.CreateTableMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("CreateTableMenuItem.Image")));
-            this.CreateTableMenuItem.Name = "CreateTableMenuItem";
-            this.CreateTableMenuItem.Size = new System.Drawing.Size(106, 22);
-            this.CreateTableMenuItem.Text = "数据源";
+            this.CreateDataSourceMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("CreateDataSourceMenuItem.Image")));
+            this.CreateDataSourceMenuItem.Name = "CreateDataSourceMenuItem";
+            this.CreateDataSourceMenuItem.Size = new System.Drawing.Size(106, 22);
+            this.CreateDataSourceMenuItem.Text = "数据源";
             // 
             // 表ToolStripMenuItem
             // 
@@ -1860,16 +1860,16 @@ namespace ModelView
             this.toolStripButton8.ToolTipText = "保存";
             this.toolStripButton8.Click += new System.EventHandler(this.toolStripButton8_Click);
             // 
-            // toolStripDropDownButton2
+            // toolStripButton12
             // 
-            this.toolStripDropDownButton2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripDropDownButton2.Image = ((System.Drawing.Image)(resources.GetObject("toolStripDropDownButton2.Image")));
-            this.toolStripDropDownButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripDropDownButton2.Name = "toolStripDropDownButton2";
-            this.toolStripDropDownButton2.Size = new System.Drawing.Size(23, 22);
-            this.toolStripDropDownButton2.Text = "toolStripDropDownButton2";
-            this.toolStripDropDownButton2.ToolTipText = "导入";
-            this.toolStripDropDownButton2.Click += new System.EventHandler(this.toolStripDropDownButton2_Click);
+            this.toolStripButton12.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolStripButton12.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton12.Image")));
+            this.toolStripButton12.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.toolStripButton12.Name = "toolStripButton12";
+            this.toolStripButton12.Size = new System.Drawing.Size(23, 22);
+            this.toolStripButton12.Text = "toolStripButton12";
+            this.toolStripButton12.ToolTipText = "导入";
+            this.toolStripButton12.Click += new System.EventHandler(this.toolStripButton12_Click);
             // 
             // toolStripButton7
             // 
@@ -2091,17 +2091,17 @@ namespace ModelView
         private System.Windows.Forms.ToolStripMenuItem 数据库ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem AddRegionMenuItem;
         private System.Windows.Forms.ToolStripButton toolStripButton2;
-        private System.Windows.Forms.ToolStripMenuItem CreateTableMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CreateDataSourceMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 表ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem sQLToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 存储过程ToolStripMenuItem;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem 新建ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 数据库ToolStripMenuItem2;
-        private System.Windows.Forms.ToolStripMenuItem 区域ToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem 数据源ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 区域ToolStripMenuItem2;
         private System.Windows.Forms.ToolStripMenuItem 表ToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem sQLToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem 视图ToolStripMenuItem2;
         private System.Windows.Forms.ToolStripMenuItem 删除ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 属性ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem eR图ToolStripMenuItem;
@@ -2116,7 +2116,7 @@ namespace ModelView
         private System.Windows.Forms.ToolStripButton toolStripButton7;
         private System.Windows.Forms.ToolStripMenuItem sQLToolStripMenuItem3;
         private System.Windows.Forms.ToolStripMenuItem 存储过程ToolStripMenuItem2;
-        private System.Windows.Forms.ToolStripButton toolStripDropDownButton2;
+        private System.Windows.Forms.ToolStripButton toolStripButton12;
         private System.Windows.Forms.ToolStripMenuItem 视图ToolStripMenuItem1;
         private System.Windows.Forms.ToolStripButton toolStripButton10;
         private DevExpress.XtraEditors.PanelControl panelControl1;

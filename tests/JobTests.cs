@@ -128,7 +128,7 @@ namespace Tests
             Select("Region_rg2");
             drop.ShowDropDown();
             Assert.False(Item("AddRegionMenuItem").Enabled);
-            Assert.False(Item("CreateTableMenuItem").Enabled);
+            Assert.False(Item("CreateDataSourceMenuItem").Enabled);
             drop.HideDropDown();
         }
 
@@ -344,7 +344,7 @@ namespace Tests
         [Fact]
         public void J16_ModelWideToolbarCommands()
         {
-            foreach (string button in new[] { "toolStripButton8", "toolStripDropDownButton2", "toolStripButton7", "toolStripButton6" })
+            foreach (string button in new[] { "toolStripButton8", "toolStripButton12", "toolStripButton7", "toolStripButton6" })
                 Click(button);
             Assert.Equal(new[] { "SaveModel()", "LoadDataSourceFromDataBase(, , )", "CreateDataBaseObject()", "CompareModels()" }, calls.Where(c => !c.StartsWith("add_")));
         }

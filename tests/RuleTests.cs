@@ -32,7 +32,7 @@ namespace Tests
         public void MenuItemsAreEnabledByTheKindOfNodeSelected()
         {
             Load();
-            string[] items = { "表ToolStripMenuItem1", "sQLToolStripMenuItem1", "sQLToolStripMenuItem3", "存储过程ToolStripMenuItem2", "区域ToolStripMenuItem2", "删除ToolStripMenuItem", "属性ToolStripMenuItem", "eR图ToolStripMenuItem" };
+            string[] items = { "表ToolStripMenuItem1", "视图ToolStripMenuItem2", "sQLToolStripMenuItem3", "存储过程ToolStripMenuItem2", "区域ToolStripMenuItem2", "删除ToolStripMenuItem", "属性ToolStripMenuItem", "eR图ToolStripMenuItem" };
             string[][] expected =
             {
                 new[] { "Relation_rl6", "00000110" },
@@ -139,7 +139,7 @@ namespace Tests
                 Click("表ToolStripMenuItem1");
             }
             Select("Views");
-            Click("sQLToolStripMenuItem1");
+            Click("视图ToolStripMenuItem2");
             Select("DataSource_ds9");
             Click("存储过程ToolStripMenuItem2");
             Assert.Equal(new[] { "CreateTable(db1)", "CreateTable(db1)", "CreateTable(db1)", "CreateView(db1)", "CreateProcedure(db1)" }, calls.Where(c => c.StartsWith("Create")));
