@@ -109,9 +109,9 @@ namespace ModelView
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem AddField;
-        private System.Windows.Forms.ToolStripMenuItem DeleteDS;
+        private System.Windows.Forms.ToolStripMenuItem RemoveDataSource;
         private System.Windows.Forms.ToolStripMenuItem EditDataSource;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem DeleteDataSource;
         private System.Windows.Forms.ToolStripMenuItem CopyID;
         private System.ComponentModel.IContainer components = null;
 
@@ -529,8 +529,8 @@ namespace ModelView
         {
             ((AddFieldClick)addFieldClickHandler)(this.Id);
         }
-        //删除字段
-        private void DeleteField_Click(object sender, EventArgs e)
+        //移出数据源
+        private void RemoveDataSource_Click(object sender, EventArgs e)
         {
             ((DeleteField)deleteFieldHandler)(this.Id);
         }
@@ -543,7 +543,7 @@ namespace ModelView
         #endregion
 
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void DeleteDataSource_Click(object sender, EventArgs e)
         {
             ((DataSourceDelete)dataSourceDeleteHandler)(this.Id);
         }
@@ -697,9 +697,9 @@ namespace ModelView
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.AddField = new System.Windows.Forms.ToolStripMenuItem();
-            this.DeleteDS = new System.Windows.Forms.ToolStripMenuItem();
+            this.RemoveDataSource = new System.Windows.Forms.ToolStripMenuItem();
             this.EditDataSource = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.DeleteDataSource = new System.Windows.Forms.ToolStripMenuItem();
             this.CopyID = new System.Windows.Forms.ToolStripMenuItem();
             this.FieldPanel.SuspendLayout();
             this.contextMenuStrip1.SuspendLayout();
@@ -764,9 +764,9 @@ namespace ModelView
             // 
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.AddField,
-            this.DeleteDS,
+            this.RemoveDataSource,
             this.EditDataSource,
-            this.toolStripMenuItem1,
+            this.DeleteDataSource,
             this.CopyID});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(119, 114);
@@ -780,13 +780,13 @@ namespace ModelView
             this.AddField.Text = "添加字段";
             this.AddField.Click += new System.EventHandler(this.AddField_Click);
             // 
-            // DeleteDS
+            // RemoveDataSource
             // 
-            this.DeleteDS.Image = ((System.Drawing.Image)(resources.GetObject("DeleteDS.Image")));
-            this.DeleteDS.Name = "DeleteDS";
-            this.DeleteDS.Size = new System.Drawing.Size(118, 22);
-            this.DeleteDS.Text = "移出";
-            this.DeleteDS.Click += new System.EventHandler(this.DeleteField_Click);
+            this.RemoveDataSource.Image = ((System.Drawing.Image)(resources.GetObject("RemoveDataSource.Image")));
+            this.RemoveDataSource.Name = "RemoveDataSource";
+            this.RemoveDataSource.Size = new System.Drawing.Size(118, 22);
+            this.RemoveDataSource.Text = "移出";
+            this.RemoveDataSource.Click += new System.EventHandler(this.RemoveDataSource_Click);
             // 
             // EditDataSource
             // 
@@ -795,13 +795,13 @@ namespace ModelView
             this.EditDataSource.Text = "属性";
             this.EditDataSource.Click += new System.EventHandler(this.EditDataSource_Click);
             // 
-            // toolStripMenuItem1
+            // DeleteDataSource
             // 
-            this.toolStripMenuItem1.Image = ((System.Drawing.Image)(resources.GetObject("toolStripMenuItem1.Image")));
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(118, 22);
-            this.toolStripMenuItem1.Text = "删除";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.DeleteDataSource.Image = ((System.Drawing.Image)(resources.GetObject("DeleteDataSource.Image")));
+            this.DeleteDataSource.Name = "DeleteDataSource";
+            this.DeleteDataSource.Size = new System.Drawing.Size(118, 22);
+            this.DeleteDataSource.Text = "删除";
+            this.DeleteDataSource.Click += new System.EventHandler(this.DeleteDataSource_Click);
             // 
             // CopyID
             // 

@@ -264,12 +264,12 @@ namespace Tests
             Assert.Equal(new[] { "金额", "新字段4" }, Fields(pay, 2));
             Get<ToolStripItem>(pay, "EditDataSource").PerformClick();
             Assert.Contains("EditDataSource(ds5)", calls);
-            Get<ToolStripItem>(view.GetTableView("ds4"), "DeleteDS").PerformClick();
+            Get<ToolStripItem>(view.GetTableView("ds4"), "RemoveDataSource").PerformClick();
             Assert.Contains("RemoveDataSourceFromRegion(db1, rg2, ds4)", calls);
             Assert.Null(Node("RDataSource_ds4"));
             Assert.Null(view.GetTableView("ds4"));
             Answer(DialogResult.OK);
-            Get<ToolStripItem>(pay, "toolStripMenuItem1").PerformClick();
+            Get<ToolStripItem>(pay, "DeleteDataSource").PerformClick();
             Application.DoEvents();
             Assert.Contains("DeleteDataSource(ds5)", calls);
             Assert.Null(Node("DataSource_ds5"));
