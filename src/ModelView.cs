@@ -277,12 +277,9 @@ namespace ModelView
         {
             modelControl.EditDataSourceAttribute(dsid, tag);
         }
-        /// <summary>
-        /// The third argument is used as the new caption text, despite its name.
-        /// </summary>
-        private void tv_OnFieldCaptionChanged(string dbid, object field, string fdid)
+        private void tv_OnFieldCaptionChanged(string dsid, object field, string caption)
         {
-            ((DataModel.Attribute)field).Caption = fdid;
+            ((DataModel.Attribute)field).Caption = caption;
         }
         private void tv_TextChanged(object sender, EventArgs e)
         {

@@ -39,7 +39,7 @@ namespace ModelView
             remove { fieldDoubleClickHandler -= value; }
         }
         //字段修改事件
-        public delegate void fieldCaptionChanged(string dbid,object field,string fdid);
+        public delegate void fieldCaptionChanged(string dsid,object field,string caption);
         private event fieldCaptionChanged captionChangedHandler;
         public event fieldCaptionChanged OnFieldCaptionChanged
         {
@@ -133,16 +133,16 @@ namespace ModelView
 
             this.FieldPanel.Panel1.Controls.Clear(); ;
             this.FieldPanel.Panel2.Controls.Clear();
-            foreach (DataModel.Attribute tempfields in ((DataSource)Tag).Attributes)
+            foreach (DataModel.Attribute attribute in ((DataSource)Tag).Attributes)
             {
-                if (tempfields.State >= 3) continue;
+                if (attribute.State >= 3) continue;
                 try
                 {
                     FieldView fv = new FieldView();
                     fv.Height = 13;
-                    fv.IsPKey = tempfields.IsPKey;
+                    fv.IsPKey = attribute.IsPKey;
 
-                    if (tempfields.IsPKey)
+                    if (attribute.IsPKey)
                     {
                         // Top is set before Parent, so Count does not yet include this row. Rows
                         // stack 13 pixels apart, so the third key field gets Top 26.
@@ -156,8 +156,8 @@ namespace ModelView
                         fv.Parent = this.FieldPanel.Panel2;
                     }
                     fv.Visible = true;
-                    fv.FdName = tempfields.Caption;
-                    fv.Tag = tempfields;
+                    fv.FdName = attribute.Caption;
+                    fv.Tag = attribute;
                     fv.Width = this.FieldPanel.Width;
                     fv.Left = 0;
                     fv.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
