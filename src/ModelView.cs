@@ -360,9 +360,7 @@ namespace ModelView
                 else if (sender != ptv)
                 {
                     ctv = (TableView)sender;
-                    string pid = ptv.Id;
-                    string cid = ctv.Id;
-                    model.CreateRelation(pid, cid, createLineType);
+                    model.CreateRelation(ptv.Id, ctv.Id, createLineType);
                     // Both ends are refreshed with a null list after the model creates the
                     // relation.
                     ptv.Fresh(null);

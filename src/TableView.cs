@@ -131,7 +131,7 @@ namespace ModelView
         public void Fresh(ArrayList fields)
         {
 
-            this.FieldPanel.Panel1.Controls.Clear(); ;
+            this.FieldPanel.Panel1.Controls.Clear();
             this.FieldPanel.Panel2.Controls.Clear();
             foreach (DataModel.Attribute attribute in ((DataSource)Tag).Attributes)
             {
@@ -299,7 +299,7 @@ namespace ModelView
                 else
                 {
                     ((DataModel.Attribute)f.Tag).IsPKey = true;
-                    ((FieldMove)(fieldMoveHandler))(this.id, f.Tag);
+                    fieldMoveHandler(this.id, f.Tag);
                 }
  
             }
@@ -527,12 +527,12 @@ namespace ModelView
         //添加字段
         private void AddField_Click(object sender, EventArgs e)
         {
-            ((AddFieldClick)addFieldClickHandler)(this.Id);
+            addFieldClickHandler(this.Id);
         }
         //移出数据源
         private void RemoveDataSource_Click(object sender, EventArgs e)
         {
-            ((DeleteField)deleteFieldHandler)(this.Id);
+            deleteFieldHandler(this.Id);
         }
         //属性窗口
         private void EditDataSource_Click(object sender, EventArgs e)
@@ -545,7 +545,7 @@ namespace ModelView
 
         private void DeleteDataSource_Click(object sender, EventArgs e)
         {
-            ((DataSourceDelete)dataSourceDeleteHandler)(this.Id);
+            dataSourceDeleteHandler(this.Id);
         }
         //当本地菜单打开时执行，并定义toolTip
         private void contextMenuStrip1_Opened(object sender, EventArgs e)
@@ -579,7 +579,7 @@ namespace ModelView
         void Parent_DragDrop(object sender, DragEventArgs e)
         {
             if (!e.Data.GetDataPresent(typeof (TableView))) return;
-            if (((TableView)e.Data.GetData(typeof(TableView))) == this)
+            if (e.Data.GetData(typeof(TableView)) == this)
             {  Left = x - (moveRet.Left - Left + 2);
                 Top = y - (moveRet.Top - Top + 2);
                 Graphics gs= this.Parent.CreateGraphics();
@@ -594,7 +594,7 @@ namespace ModelView
         void Parent_DragOver(object sender, DragEventArgs e)
         {
             if (!e.Data.GetDataPresent(typeof(TableView))) return;
-            if (((TableView)e.Data.GetData(typeof(TableView))) == this)
+            if (e.Data.GetData(typeof(TableView)) == this)
             {
                 e.Effect = DragDropEffects.Move;
                Graphics gs= this.Parent.CreateGraphics();
@@ -648,7 +648,7 @@ namespace ModelView
                 else//从关系图直接拖动到此区域
                 {
                     ((DataModel.Attribute)f.Tag).IsPKey = false;
-                    ((FieldMove)(fieldMoveHandler))(this.id, f.Tag);
+                    fieldMoveHandler(this.id, f.Tag);
                 }
 
             }
