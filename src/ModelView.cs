@@ -14,9 +14,8 @@ namespace ModelView
     public class ModelView : UserControl
     {
         /// <summary>
-        /// Tree node names encode kind and id as prefix plus id, e.g. "DataBase_" + id. The literal
-        /// 9 used with Substring elsewhere is this prefix's length: "DataBase_db1".Substring(9)
-        /// gives "db1".
+        /// Tree node names encode kind and id as prefix plus id, e.g. "DataBase_" + id, so
+        /// "DataBase_db1".Substring(BASE.Length) gives "db1".
         /// </summary>
         const string BASE = "DataBase_";
         private string currentRegionId = "";
@@ -823,7 +822,7 @@ namespace ModelView
             }
             else
             {
-                if (modelTree.SelectedNode.Name.Contains("DataBase_"))
+                if (modelTree.SelectedNode.Name.Contains(BASE))
                 {
                     AddRegionMenuItem.Enabled = true;
                     CreateDataSourceMenuItem.Enabled = true;
@@ -839,7 +838,7 @@ namespace ModelView
         private void AddRegionMenuItem_Click(object sender, EventArgs e)
         {
             string dbid = modelTree.SelectedNode.Name.Trim();
-            dbid = dbid.Substring(9);
+            dbid = dbid.Substring(BASE.Length);
             modelControl.CreateRegion(dbid);
         }
 
@@ -859,25 +858,25 @@ namespace ModelView
             if (name.Trim() == "DataSources")
             {
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateTable(name);
             }
             else if (name.Trim().Contains("DataSource_") && !name.Trim().Contains("RDataSource_"))
             {
                 name = modelTree.SelectedNode.Parent.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateTable(name);
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateTable(name);
             }
             else if (name.Trim().Contains("Region_"))
             {
                 string regionid = name.Substring(7);
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateTable(name, regionid);
             }
         }
@@ -1077,7 +1076,7 @@ namespace ModelView
             if (name.Trim().Contains("Region_"))
             {
                 string b = modelTree.SelectedNode.Parent.Name.Trim();
-                b = b.Substring(9);
+                b = b.Substring(BASE.Length);
                 name = name.Substring(7);
                 if ((b == currentDataBaseId) && (name == currentRegionId))
                     return;
@@ -1091,7 +1090,7 @@ namespace ModelView
             string name = modelTree.SelectedNode.Name.Trim();
             if (name.Trim().Contains("Relation_"))
             {
-                // "Relation_" is 9 characters long, so Substring(9) leaves the id.
+                // "Relation_" is 9 characters long, so Substring(BASE.Length) leaves the id.
                 modelControl.EditRelation(name.Substring(9));
             }
             else if (name.Trim().Contains("DataSource_") && !name.Trim().Contains("RDataSource_"))
@@ -1102,14 +1101,14 @@ namespace ModelView
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.EditDataBase(name);
             }
             else if (name.Trim().Contains("Region_"))
             {
                 string rid = name.Substring(7);
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.AddDataSourceToRegion(name, rid);
             }
         }
@@ -1139,25 +1138,25 @@ namespace ModelView
             if (name.Trim() == "Views")
             {
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateView(name);
             }
             else if (name.Trim().Contains("DataSource_") && !name.Trim().Contains("RDataSource_"))
             {
                 name = modelTree.SelectedNode.Parent.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateView(name);
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateView(name);
             }
             else if (name.Trim().Contains("Region_"))
             {
                 string regionid = name.Substring(7);
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateView(name, regionid);
             }
         }
@@ -1167,25 +1166,25 @@ namespace ModelView
             if (name.Trim() == "DataSources")
             {
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name);
             }
             else if (name.Trim().Contains("DataSource_") && !name.Trim().Contains("RDataSource_"))
             {
                 name = modelTree.SelectedNode.Parent.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name);
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name);
             }
             else if (name.Trim().Contains("Region_"))
             {
                 string regionid = name.Substring(7);
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name, regionid);
             }
         }
@@ -1223,7 +1222,7 @@ namespace ModelView
             string dbid = modelTree.SelectedNode.Name.Trim();
             if (dbid.Contains(BASE))
             {
-                dbid = dbid.Substring(9);
+                dbid = dbid.Substring(BASE.Length);
                 modelControl.CreateRegion(dbid);
             }
 
@@ -1252,14 +1251,14 @@ namespace ModelView
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.DeleteDataBase(name);
             }
             else if (name.Trim().Contains("Region_"))
             {
                 string rid = name.Substring(7);
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.DeleteRegion(name, rid);
             }
 
@@ -1310,18 +1309,18 @@ namespace ModelView
             if (name.Trim() == "SQLs")
             {
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateSQL(name);
             }
             else if (name.Trim().Contains("DataSource_") && !name.Trim().Contains("RDataSource_"))
             {
                 name = modelTree.SelectedNode.Parent.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateSQL(name);
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateSQL(name);
             }
         }
@@ -1331,18 +1330,18 @@ namespace ModelView
             if (name.Trim() == "SPs")
             {
                 name = modelTree.SelectedNode.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name);
             }
             else if (name.Trim().Contains("DataSource_") && !name.Trim().Contains("RDataSource_"))
             {
                 name = modelTree.SelectedNode.Parent.Parent.Name.Trim();
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name);
             }
             else if (name.Trim().Contains(BASE))
             {
-                name = name.Substring(9);
+                name = name.Substring(BASE.Length);
                 modelControl.CreateProcedure(name);
             }
         }
