@@ -54,7 +54,7 @@ namespace ModelView
         /// Set by the relation toolbar buttons and cleared once a relation has been created from
         /// two clicks.
         /// </summary>
-        private bool onCreaterelation = false;
+        private bool onCreateRelation = false;
         /// <summary>
         /// Relation type passed to CreateRelation: 0 from toolStripButton2 and toolStripButton4, 1
         /// from toolStripButton3.
@@ -352,7 +352,7 @@ namespace ModelView
         /// </summary>
         private void tv_Click(object sender, EventArgs e)
         {
-            if (onCreaterelation)
+            if (onCreateRelation)
             {
                 if (ptv == null)
                     ptv = (TableView)sender;
@@ -366,7 +366,7 @@ namespace ModelView
                     ctv.Fresh(null);
                     ptv = null;
                     ctv = null;
-                    onCreaterelation = false;
+                    onCreateRelation = false;
                 }
             }
         }
@@ -1075,12 +1075,12 @@ namespace ModelView
             string name = modelTree.SelectedNode.Name.Trim();
             if (name.Trim().Contains("Region_"))
             {
-                string b = modelTree.SelectedNode.Parent.Name.Trim();
-                b = b.Substring(BASE.Length);
+                string dbid = modelTree.SelectedNode.Parent.Name.Trim();
+                dbid = dbid.Substring(BASE.Length);
                 name = name.Substring(7);
-                if ((b == currentDataBaseId) && (name == currentRegionId))
+                if ((dbid == currentDataBaseId) && (name == currentRegionId))
                     return;
-                CurrentDataBaseId = b;
+                CurrentDataBaseId = dbid;
                 CurrentRegionId = name;
                 ShowRegion(currentDataBaseId, currentRegionId);
             }
@@ -1129,7 +1129,7 @@ namespace ModelView
         }
         private void toolStripButton2_Click(object sender, EventArgs e)
         {
-            onCreaterelation = true;
+            onCreateRelation = true;
             createLineType = 0;
         }
         private void 视图ToolStripMenuItem2_Click(object sender, EventArgs e)
@@ -1266,13 +1266,13 @@ namespace ModelView
 
         private void toolStripButton3_Click(object sender, EventArgs e)
         {
-            onCreaterelation = true;
+            onCreateRelation = true;
             createLineType = 1;
         }
 
         private void toolStripButton4_Click(object sender, EventArgs e)
         {
-            onCreaterelation = true;
+            onCreateRelation = true;
             createLineType = 0;
         }
 
