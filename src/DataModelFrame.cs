@@ -18,7 +18,7 @@ namespace DataModelFrame
     public delegate void RelationModifiedEvent(string rid, int modifyType);
     //对象删除事件
     public delegate void RemoveDataSourceFromRegionEvent(string dbid, string rgid, string dsid);
-    public delegate void RemoveRelationFromRegionEvent(string dbid, string rgid, string dsid);
+    public delegate void RemoveRelationFromRegionEvent(string dbid, string rgid, string rid);
 
     /// <summary>
     /// The data model that the hosting program hands to ModelView.

@@ -408,7 +408,7 @@ namespace ModelView
         /// <summary>
         /// Removing a relation only redraws the canvas when the region shown is the one affected.
         /// </summary>
-        void md_OnRemoveRelationFromRegion(string dbid, string rgid, string dsid)
+        void md_OnRemoveRelationFromRegion(string dbid, string rgid, string rid)
         {
             if (currentRegionId == rgid && currentDataBaseId == dbid)
             {

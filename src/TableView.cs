@@ -63,7 +63,7 @@ namespace ModelView
             remove { addFieldClickHandler -= value; }
         }
 
-        //字段删除事件
+        //数据源移出事件
         public delegate void DeleteField(string id);
         private event DeleteField deleteFieldHandler;
         public event DeleteField OnDeleteFieldClick
@@ -72,7 +72,7 @@ namespace ModelView
             remove { deleteFieldHandler -= value; }
         }
 
-        //字段属性事件
+        //数据源属性事件
         public delegate void EditDataSourceClick(string id);
         private event AddFieldClick editDataSourceHandler;
         public event AddFieldClick OnEditDataSourceClick
